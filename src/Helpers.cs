@@ -9,7 +9,6 @@ namespace Eco.Welbeto.Timed
     using Eco.Welbeto.Helpers;
     using Eco.Welbeto.Interfaces;
     using Eco.Welbeto.Timed.Entities;
-    using Eco.Shared.Utils;
 
     /// <summary>
     /// Helpers: Utilized Welbeto helpers to simplify their functionality into easier to 
