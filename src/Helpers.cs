@@ -147,7 +147,7 @@ namespace Eco.Welbeto.Timed
             // Unlike the string overload, this compares with the default ordinal, case-sensitive
             // equality and does not trim. It is meant for looking up the exact stored object.
             return TimedMessagesDirector.Config.TimerMessages
-                .FirstOrDefault(m => m.Title.Equals(msg.Title)) ?? null;
+                .FirstOrDefault(m => m.Title.Equals(msg.Title));
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace Eco.Welbeto.Timed
             if (TimedMessageExistsExact(titleSanitized, Config.Type.Timer))
             {
                 return TimedMessagesDirector.Config.TimerMessages.FirstOrDefault(m =>
-                m.Title.Equals(titleSanitized, StringComparison.OrdinalIgnoreCase)) ?? null;
+                m.Title.Equals(titleSanitized, StringComparison.OrdinalIgnoreCase));
             }
 
             // If nothing matches exactly, the first title in list order that contains the input is
@@ -174,7 +174,7 @@ namespace Eco.Welbeto.Timed
             m.Title.Contains(titleSanitized, StringComparison.OrdinalIgnoreCase)))
             {
                 return TimedMessagesDirector.Config.TimerMessages.FirstOrDefault(m =>
-                    m.Title.Contains(titleSanitized, StringComparison.OrdinalIgnoreCase)) ?? null;
+                    m.Title.Contains(titleSanitized, StringComparison.OrdinalIgnoreCase));
             }
 
             return null;
@@ -189,7 +189,7 @@ namespace Eco.Welbeto.Timed
         {
             // Case-sensitive and untrimmed, like the timer overload that takes a message.
             return TimedMessagesDirector.Config.ScheduledMessages
-                .FirstOrDefault(m => m.Title.Equals(msg.Title)) ?? null;
+                .FirstOrDefault(m => m.Title.Equals(msg.Title));
         }
 
         /// <summary>
@@ -206,14 +206,14 @@ namespace Eco.Welbeto.Timed
             if (TimedMessageExistsExact(titleSanitized, Config.Type.Scheduled))
             {
                 return TimedMessagesDirector.Config.ScheduledMessages.FirstOrDefault(m =>
-                    m.Title.Equals(titleSanitized, StringComparison.OrdinalIgnoreCase)) ?? null;
+                    m.Title.Equals(titleSanitized, StringComparison.OrdinalIgnoreCase));
             }
 
             if (TimedMessagesDirector.Config.ScheduledMessages.Any(m =>
                 m.Title.Contains(titleSanitized, StringComparison.OrdinalIgnoreCase)))
             {
                 return TimedMessagesDirector.Config.ScheduledMessages.FirstOrDefault(m =>
-                    m.Title.Contains(titleSanitized, StringComparison.OrdinalIgnoreCase)) ?? null;
+                    m.Title.Contains(titleSanitized, StringComparison.OrdinalIgnoreCase));
             }
 
             return null;
