@@ -285,8 +285,6 @@ namespace Eco.Welbeto.Timed
         /// <param name="title">Title.</param>
         public static bool IsMultipleMsg(string title, Config.Type type)
         {
-            List<ScheduledMessage>? results = null;
-            List<TimerMessage>? resultsTimer = null;
             string titleSanitized = title.TrimName();
 
             if (type == Config.Type.Scheduled)
@@ -298,12 +296,10 @@ namespace Eco.Welbeto.Timed
                     return false;
                 }
 
-                results = TimedMessagesDirector.Config.ScheduledMessages.FindAll(m =>
-                    m.Title.Contains(titleSanitized, StringComparison.OrdinalIgnoreCase));
-
                 // Ambiguous only when more than one title contains the input. Zero matches also
                 // returns false, so callers must still handle the not-found case.
-                return results != null && results.Count > 1;
+                return TimedMessagesDirector.Config.ScheduledMessages.FindAll(m =>
+                    m.Title.Contains(titleSanitized, StringComparison.OrdinalIgnoreCase)).Count > 1;
             }
             else if (type == Config.Type.Timer)
             {
@@ -312,10 +308,8 @@ namespace Eco.Welbeto.Timed
                     return false;
                 }
 
-                resultsTimer = TimedMessagesDirector.Config.TimerMessages.FindAll(m =>
-                    m.Title.Contains(titleSanitized, StringComparison.OrdinalIgnoreCase));
-
-                return resultsTimer != null && resultsTimer.Count > 1;
+                return TimedMessagesDirector.Config.TimerMessages.FindAll(m =>
+                    m.Title.Contains(titleSanitized, StringComparison.OrdinalIgnoreCase)).Count > 1;
             }
 
             // Types other than Scheduled and Timer are never reported as ambiguous.
